@@ -146,6 +146,7 @@ namespace SPICE3LogPlayer
                         case CommandCode.ArcRel:
                         case CommandCode.ArcRel3D:
                             moveRelative();
+                            updateStatistics(Shape.Arc, pv.MarkSpeed);
                             break;
 
                         case CommandCode.EllipseAbs:
@@ -178,6 +179,7 @@ namespace SPICE3LogPlayer
                         case CommandCode.QuadraticBezierRel:
                         case CommandCode.QuadraticBezierRel3D:
                             moveRelative();
+                            updateStatistics(Shape.Bezier, pv.MarkSpeed);
                             break;
 
                         case CommandCode.BezierAbs:

@@ -103,6 +103,20 @@ namespace LogPlayer.Tests
         }
 
         [Fact]
+        public void Analyze_CountsRelativeArcsAndQuadraticBeziers()
+        {
+            ListStatistics statistics = Analyze(
+                Cmd(CommandCode.JumpAbs, 0, 0),
+                Cmd(CommandCode.ArcRel, 3, 4),
+                Cmd(CommandCode.QuadraticBezierRel3D, 0, 0, 5));
+
+            Assert.Equal(1, statistics.NumberOfObjects[Shape.Arc]);
+            Assert.Equal(1, statistics.NumberOfObjects[Shape.Bezier]);
+            Assert.Equal(10, statistics.MarkLengths.Total, 9);
+            Assert.Equal(10, statistics.ExecutionTime.Total, 9);
+        }
+
+        [Fact]
         public void Clear_ZeroesCountsStatisticsAndHistograms()
         {
             ListStatistics statistics = Analyze(Cmd(CommandCode.MarkAbs, 3, 4), Cmd(CommandCode.JumpAbs, 0, 0));
