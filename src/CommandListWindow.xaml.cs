@@ -21,14 +21,14 @@ namespace SPICE3LogPlayer
         public CommandListWindow(string commandText)
         {
             InitializeComponent();
-            // Group 5 is the balancing group Close; each capture holds the text between a matched
-            // brace pair. The trailing conditional fails the match on unbalanced braces, leaving
+            // Each capture of the balancing group Close holds the text between a matched brace
+            // pair. The trailing conditional fails the match on unbalanced braces, leaving
             // the box empty.
             string pattern = @"^[^{}]*(((?'Open'{)[^{}]*)+((?'Close-Open'})[^{}]*)+)*(?(Open)(?!))$";
             Match match = Regex.Match(commandText, pattern);
             if (match.Success)
             {
-                txtCommands.Text = string.Join("\n", match.Groups[5].Captures.Cast<Capture>().Select(n => "{" + n.Value + "}"));
+                txtCommands.Text = string.Join("\n", match.Groups["Close"].Captures.Select(n => "{" + n.Value + "}"));
             }
 
             DataContext = this;
